@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class CFX_Demo_RandomDir : MonoBehaviour {
+
+    public Vector3 min = new Vector3(0f, 0f, 0f);
+    public Vector3 max = new Vector3(0f, 360f, 0f);
+
+    void Start()
+    {
+        // Each axis is drawn on its own; the defaults give only a random Y turn of 0 to 360
+        // degrees.
+        transform.eulerAngles = new Vector3(
+                    Random.Range(min.x, max.x),
+                    Random.Range(min.y, max.y),
+                    Random.Range(min.z, max.z)
+            );
+    }
+}
