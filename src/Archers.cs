@@ -17,7 +17,7 @@ public class Archers : Army
 	{
 		// The unit freezes in any state other than Play or Tutorial: no animation, state or effect
 		// ticks.
-		if ((GameManager.Instance.gameState != GameState.Play) && (GameManager.Instance.gameState !=  GameState.Tutorial))
+		if ((GameManager.Instance.gameState != GameState.Playing) && (GameManager.Instance.gameState !=  GameState.Tutorial))
 		{
 			return;
 		}
@@ -177,7 +177,7 @@ public class Archers : Army
 				mArmy.SetOwner(this);
 				mArmy.transform.position = positionShoot.position;
 				// Every archer arrow is set to the poison type.
-				mArmy.SetArrowType(ArrowType.Poision);
+				mArmy.SetArrowType(ArrowType.Poison);
 				mArmy.Init(mType, armyInfor);
 			}
 			else

@@ -494,7 +494,7 @@ public class Army : MonoBehaviour
 		}
 
 	}
-	public virtual bool PlayAnimation(Sprite[] arraySprite, bool isActive)
+	public virtual bool PlayAnimation(Sprite[] arraySprite, bool isActive = true)
 	{
 		mTimeAnim += Time.deltaTime * GameManager.Instance.gameSpeed;
 		if (mTimeAnim > mTimeAnimPerFrame)

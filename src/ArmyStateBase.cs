@@ -2,34 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using PathologicalGames;
 
-public enum State
-{
-    Attack,
-    Die,
-    BlowUp,
-    FireBurn,
-    Berserk,
-    SanhGiua,
-    TanCong,
-    Knockback,
-    DeChe,
-    CopCap1,
-    CopCap2,
-    SanhBen,
-    BocHoi,
-    Veo,
-    HoiSinhClone,
-    HieuUngLua,
-    HieuUngDuChat,
-    Weak
-}
-
-public enum TypeAttack
-{
-    Physic,
-    Magic
-}
-
 /// <summary>
 /// A state either drives the unit as its current state or runs alongside as an effect in
 /// currentEffect.

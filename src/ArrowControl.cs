@@ -32,7 +32,7 @@ public class ArrowControl : Army
     {
         // Outside Run and Tutorial the arrow goes back to the pool at once. The rest of this frame
         // still runs on the despawned object.
-        if (GameManager.Instance.gameState != GameState.Run  &&   GameManager.Instance.gameState!=GameState.Tutorial )
+        if (GameManager.Instance.gameState != GameState.Playing  &&   GameManager.Instance.gameState!=GameState.Tutorial )
         {
             PathologicalGames.PoolManager.Pools["Pool"].Despawn(transform);
             gameObject.SetActive(false);

@@ -127,7 +127,7 @@ public class Fighter : Army
 
     void Update()
     {
-        if (GameManager.Instance.gameState != GameState.Run  &&   GameManager.Instance.gameState!=GameState.Tutorial )
+        if (GameManager.Instance.gameState != GameState.Playing  &&   GameManager.Instance.gameState!=GameState.Tutorial )
         {
             return;
         }

@@ -163,7 +163,7 @@ public class FighterTestMachine : Army
     }
     void Update()
     {
-        if (GameManager.Instance.gameState != GameState.Run  &&   GameManager.Instance.gameState!=GameState.Tutorial )
+        if (GameManager.Instance.gameState != GameState.Playing  &&   GameManager.Instance.gameState!=GameState.Tutorial )
         {
             return;
         }

@@ -5,15 +5,6 @@ using UnityEngine;
 using UnityEngine.Analytics;
 using UnityEngine.UI;
 
-public enum GameState
-{
-    Playing,
-    Lose,
-    Pause,
-    Win,
-    Tutorial
-}
-
 public class GameManager : MonoBehaviour
 {
     private static GameManager _instance;

@@ -11,6 +11,11 @@ public class IAPManager : MonoBehaviour, IStoreListener
     public static string idGemPack3 = "gem3";
     public static string idGemPack4 = "gem4";
     private static string kProductNameGooglePlaySubscription = "com.unity3d.subscription.original";
+    public IAPProduct[] listProducts =
+    {
+        new IAPProduct { idProduct = idGemPack1 }, new IAPProduct { idProduct = idGemPack2 },
+        new IAPProduct { idProduct = idGemPack3 }, new IAPProduct { idProduct = idGemPack4 }
+    };
 
     void Awake()
     {
@@ -70,7 +75,7 @@ public class IAPManager : MonoBehaviour, IStoreListener
 
   
 
-    void BuyProductID(string productId)
+    public void BuyProductID(string productId)
     {
         if (IsInitialized())
         {

@@ -164,7 +164,7 @@ public class Olaf : Army
 
     private void Update()
     {
-        if (GameManager.Instance.gameState != GameState.GameStart && GameManager.Instance.gameState != GameState.Tutorial) return;
+        if (GameManager.Instance.gameState != GameState.Playing && GameManager.Instance.gameState != GameState.Tutorial) return;
 
         if (mIsBlinking) Blinking();
 

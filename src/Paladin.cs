@@ -107,7 +107,7 @@ public class Paladin : Army
 
     private void Update()
     {
-        if (GameManager.Instance.gameState != GameState.GameStart && GameManager.Instance.gameState != GameState.Tutorial) return;
+        if (GameManager.Instance.gameState != GameState.Playing && GameManager.Instance.gameState != GameState.Tutorial) return;
 
         if (mIsBlinking) Blinking();
         if (currentState != null) currentState.Tick();

@@ -10,9 +10,18 @@ public class Priest : Army
 
     private void Update()
     {
-        // The state gate returns, and since nothing follows it, this Update runs no states,
-        // effects or blinking.
-        if (GameManager.Instance.gameState != GameState.GameStart && GameManager.Instance.gameState != GameState.Tutorial) return;
+        if (GameManager.Instance.gameState != GameState.Playing && GameManager.Instance.gameState != GameState.Tutorial) return;
+
+        if (mIsBlinking) Blinking();
+        if (currentState != null) currentState.Tick();
+
+        if (currentEffect != null)
+        {
+            for (int i = 0; i < currentEffect.Count; i++)
+            {
+                currentEffect[i].Tick();
+            }
+        }
     }
 
     public override void Init(OBJECT_TYPE type, Army_Infor infor, bool isBoss = false)

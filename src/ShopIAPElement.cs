@@ -1,4 +1,3 @@
-using IAPGame;
 using UnityEngine;
 
 public class ShopIAPElement : MonoBehaviour
@@ -9,8 +8,8 @@ public class ShopIAPElement : MonoBehaviour
 	public void Click ()
 	{
 		// indexPack must be a valid index into listProducts.
-		IAPController.Instance.BuyProductID (IAPController.Instance.listProducts [indexPack].idProduct);
+		IAPManager.instance.BuyProductID (IAPManager.instance.listProducts [indexPack].idProduct);
 		// Analytics is sent when the purchase starts, not on confirmation.
-		FBAnalytics.Instance.OnPurchase(IAPController.Instance.listProducts [indexPack].idProduct);
+		FBAnalytics.Instance.OnPurchase(IAPManager.instance.listProducts [indexPack].idProduct);
 	}
 }

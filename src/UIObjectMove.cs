@@ -39,7 +39,7 @@ public class UIObjectMove : MonoBehaviour {
 	/// isDeActive is not read; the callback fires from the move tween, or from the fade tween when
 	/// isMove is off.
 	/// </summary>
-	public void FadeIn(bool isDeActive, TweenCallback callBack = null) {
+	public void FadeIn(bool isDeActive = false, TweenCallback callBack = null) {
 		if (isMove) {
 			transform.position = posSource.transform.position;
 			// The move tween uses timeFadeOut even on fade-in.
@@ -66,7 +66,7 @@ public class UIObjectMove : MonoBehaviour {
 			transform.DOScale (1, timeFadeIn).SetEase (Ease.InOutElastic);
 		}
 	}
-	public void FadeOut(bool isDeActive, TweenCallback callBack = null) {
+	public void FadeOut(bool isDeActive = false, TweenCallback callBack = null) {
 		if (isMove) {
 			transform.position = posDes.transform.position;
 			gameObject.GetComponent<RectTransform> ().DOAnchorPos (posSource.GetComponent<RectTransform> ().anchoredPosition, timeFadeOut).SetEase (Ease.OutFlash).OnComplete (callBack);

@@ -1,0 +1,10 @@
+using System;
+
+/// <summary>
+/// One pack of the shop, by its store id.
+/// </summary>
+[Serializable]
+public class IAPProduct
+{
+    public string idProduct;
+}
