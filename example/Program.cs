@@ -61,8 +61,6 @@ public class Program
         EngineLoop.BeginLoad();
         GameObject center = new GameObject("Center");
         GameObject cam = new GameObject("Main Camera");
-        cam.tag = "MainCamera";
-        cam.AddComponent<Camera>();
         cam.transform.position = new Vector3(0f, 0f, -10f);
         CFX_Demo_RotateCamera rotator = cam.AddComponent<CFX_Demo_RotateCamera>();
         rotator.rotationCenter = center.transform;
@@ -118,7 +116,7 @@ public class Program
         GameObject spark = MakeParticles("Spark", null, 0.5f);
         spark.SetActive(false);
         spark.AddComponent<OnSpawnedExample>();
-        GameObject puff = MakeParticles("Puff", null, 1f);
+        GameObject puff = MakeParticles("Puff", null, 2.5f);
         puff.SetActive(false);
         puff.AddComponent<OnSpawnedExample>();
         GameObject particles = new GameObject("Particles");
@@ -135,8 +133,8 @@ public class Program
         waitTest.particlesPoolName = "Particles";
         waitTest.particleSystemPrefab = puff.GetComponent<ParticleSystem>();
         Logged(EngineLoop.EndLoad);
-        Run(6f);
-        Console.WriteLine("  at 6 s: " + particles.transform.childCount + " instances in the pool, "
+        Run(5.5f);
+        Console.WriteLine("  at 5.5 s: " + particles.transform.childCount + " instances in the pool, "
             + CountActive(particles.transform) + " active");
 
         Console.WriteLine("== TMPro.Examples.VertexShakeB");
@@ -165,7 +163,7 @@ public class Program
         button.onClick.AddListener(debugButton.ClickEvent);
         debugButton.OnPressed += () => Console.WriteLine("  OnPressed raised");
         button.onClick.Invoke();
-        debugButton.OnPressedEvent(debug, DebugManager.DebugButtonType.INCREASE_BUTTON);
+        Logged(() => debugButton.OnPressedEvent(debug, DebugManager.DebugButtonType.INCREASE_BUTTON));
     }
 
     private static GameObject MakeParticles(string name, Transform parent, float duration)

@@ -57,7 +57,7 @@ namespace TMPro
                     lines.Add(new TMP_LineInfo { firstCharacterIndex = i });
                     startLine = false;
                 }
-                float y = -LineHeight * (lines.Count - 1);
+                float y = 0f - LineHeight * (lines.Count - 1);
                 TMP_CharacterInfo c = new TMP_CharacterInfo();
                 c.character = s[i];
                 c.bottomLeft = new Vector3(x, y, 0f);

@@ -287,7 +287,7 @@ public class ComponentScriptTests
         test.particlesPoolName = "Particles";
         test.particleSystemPrefab = puff.GetComponent<ParticleSystem>();
 
-        List<string> log = RunLogged(9f);
+        List<string> log = RunLogged(8.5f);
         List<string> spawns = log.FindAll(l => l.Contains("OnSpawned running"));
         List<string> despawns = log.FindAll(l => l.Contains("OnDespawned"));
         // Spawned at 0.4; alive at the 3.4 check, gone at 6.4: then one spawned and despawned 2 s later, and one more.

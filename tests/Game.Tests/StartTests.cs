@@ -1,31 +1,11 @@
-using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
 /// <summary>
 /// J1: the player builds the scene and runs Awake and Start.
 /// </summary>
-public class StartTests : IDisposable
+public class StartTests : SceneTest
 {
-    private readonly string mPath;
-
-    public StartTests()
-    {
-        EngineLoop.Reset();
-        Debug.writeToConsole = false;
-        mPath = Path.Combine(Path.GetTempPath(), "start-tests-" + Guid.NewGuid().ToString("N"));
-        Application.persistentDataPath = mPath;
-        UnityEngine.Random.InitState(1);
-    }
-
-    public void Dispose()
-    {
-        EngineLoop.Reset();
-        Debug.writeToConsole = true;
-        Directory.Delete(mPath, true);
-    }
-
     [Fact]
     public void Start_AppliesSavedSettings_LoadsAchievements_PlaysMenuMusic_AndShowsTheTitleMenu()
     {
