@@ -253,8 +253,8 @@ public static class Commands
 
     #region Screen
     /// <summary>
-    /// The active panels, each active Text under the canvas with its content, the battle figures,
-    /// the units on the field and the sounds.
+    /// The active panels, each active Text under the canvas with its content, the disabled buttons,
+    /// the battle figures, the units on the field and the sounds.
     /// </summary>
     public static string Screen()
     {
@@ -280,6 +280,13 @@ public static class Commands
             if (!string.IsNullOrEmpty(text.text))
             {
                 sb.AppendLine("  " + Path(text.transform, ui.transform) + ": " + text.text.Replace("\n", " / "));
+            }
+        }
+        foreach (Button button in ui.GetComponentsInChildren<Button>(false))
+        {
+            if (!button.interactable)
+            {
+                sb.AppendLine("  " + Path(button.transform, ui.transform) + ": (disabled)");
             }
         }
         sb.AppendLine("gold " + gm.gold + "  mana " + gm.mana + "  spirit " + gm.spiritNumber + "  state " + gm.gameState +

@@ -46,6 +46,12 @@ public static class Scene
         Build(dataFolder);
         EngineLoop.EndLoad();
         EngineLoop.RunFrame(STEP);
+        // The achievement rows, made at Start, are named after their achievement so a tap can reach each.
+        List<AchivementElement> rows = UIManager.Instance.panelAchievement.lstAchivementElemnt;
+        for (int i = 0; i < rows.Count; i++)
+        {
+            rows[i].name = "Achievement" + AchievementManager.Instance.listAchievements[i].type;
+        }
     }
 
     static void Build(string dataFolder)
@@ -92,6 +98,9 @@ public static class Scene
             Fill(mb);
         }
         AddFades(ui.transform);
+        SettingControl setting = ui.panelHome.panelSetting;
+        setting.slideMusic.onValueChanged.AddListener(v => setting.SliderMusic());
+        setting.slideSound.onValueChanged.AddListener(v => setting.SlideSound());
         ui.animatorStartText = ui.txtStart.GetComponent<Animator>();
 
         // World: map, castles, spawn points and the debug spawner.
@@ -147,6 +156,9 @@ public static class Scene
         Label(home.panelMainMenu.transform, "Title", "CASTLE DEFENCE");
         Label(home.panelMainMenu.transform, "TouchToStart", "TOUCH TO START");
         home.panelSetting = Panel<SettingControl>(home.transform, "panelSetting");
+        home.newReward = Child(home.transform, "newReward");
+        Label(home.newReward.transform, "txtNewReward", "NEW");
+        home.newReward.SetActive(false);
         Fill(home);
     }
 
@@ -160,7 +172,8 @@ public static class Scene
             game.arrayButtonArmy[i] = Fill(Child(game.transform, "ButtonArmy" + i).AddComponent<ButtonArmy>());
         }
         game.panelControl = Fill(Child(game.transform, "panelControl").AddComponent<PanelControl>());
-        game.panelControl.numberSpirit = 30;
+        // The skill buttons pay; the panel's press only arms the aim (ButtonSkill: "the cost is checked but not spent").
+        game.panelControl.numberSpirit = 0;
         string[] skills = { "ButtonThunder", "ButtonHeal", "ButtonFreeze", "ButtonBerserk" };
         int[] spirits = { 30, 20, 40, 50 };
         for (int i = 0; i < skills.Length; i++)
@@ -194,7 +207,11 @@ public static class Scene
         level.arrayEnemyCard = new EnemyCard[5];
         for (int i = 0; i < level.arrayEnemyCard.Length; i++)
         {
-            level.arrayEnemyCard[i] = Fill(Child(level.transform, "EnemyCard" + i).AddComponent<EnemyCard>());
+            // The level label sits on the avatar, so hiding a spare card's avatar hides the whole card.
+            EnemyCard card = Child(level.transform, "EnemyCard" + i).AddComponent<EnemyCard>();
+            card.avatar = Child(card.transform, "avatar").AddComponent<Image>();
+            card.txtLevel = Child(card.avatar.transform, "txtLevel").AddComponent<Text>();
+            level.arrayEnemyCard[i] = card;
         }
 
         ArmySelectControl army = Panel<ArmySelectControl>(ui.transform, "panelSelectArmy");
@@ -483,7 +500,8 @@ public static class Scene
         GameObject go = Child(owner.transform, "Range");
         BoxCollider2D box = go.AddComponent<BoxCollider2D>();
         box.isTrigger = true;
-        box.size = new Vector2(1.6f, 1);
+        // Tall enough to meet units spawned at other heights (casters start higher on the field).
+        box.size = new Vector2(1.6f, 4);
         ArmyRange range = go.AddComponent<ArmyRange>();
         range.army = army;
         return range;

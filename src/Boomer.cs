@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -71,4 +72,62 @@ public class Boomer : Army
         gameObject.SetActive(true);
     }
 
+    private void Update()
+    {
+        if (GameManager.Instance.gameState != GameState.Playing && GameManager.Instance.gameState != GameState.Tutorial)
+        {
+            return;
+        }
+        if (mIsBlinking)
+        {
+            Blinking();
+        }
+        if (currentState != null)
+        {
+            currentState.Tick();
+        }
+        for (int i = 0; i < currentEffect.Count; i++)
+        {
+            currentEffect[i].Tick();
+        }
+    }
+
+    public override void Run()
+    {
+        transform.Translate(Vector3.right * Time.deltaTime * mSpeed * GameManager.Instance.gameSpeed);
+        PlayAnimation(arraySpriteRun);
+    }
+
+    /// <summary>
+    /// The bomber blows itself up among what it touches: each takes its damage, then it dies.
+    /// </summary>
+    public override void Attack()
+    {
+        if (PlayAnimation(arraySpriteAttack))
+        {
+            foreach (Army other in new List<Army>(listArmyCollision))
+            {
+                other.TakeDamage(mDamage, mTypeAttack, this);
+            }
+            SetState(dieState);
+        }
+    }
+
+    public override bool TakeDamage(int damage, TypeAttack typeAttack, Army attacker = null)
+    {
+        if (!base.TakeDamage(damage, typeAttack))
+        {
+            return false;
+        }
+        damage -= (typeAttack == TypeAttack.Magic ? armyInfor.resismagic : armyInfor.armor) * damage / 100;
+        mHealth -= damage;
+        Blink();
+        if (mHealth <= 0 && currentState.GetTypeState() != State.Die)
+        {
+            SetState(dieState);
+            return true;
+        }
+        healthBar.SetCurrentPercent(healthBar.GetPercent() * mHealth / (mHealth + damage));
+        return false;
+    }
 }

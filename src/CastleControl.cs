@@ -45,7 +45,6 @@ public class CastleControl : Army
         mManaTime = 0;
         mLevelSpeedMana = 0;
         mPriceSpeedMana = GameConfig.MANA_VALUE_UPGRADE;
-        SetState(runState);
     }
     #endregion
 

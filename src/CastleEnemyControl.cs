@@ -30,7 +30,6 @@ public class CastleEnemyControl : Army
         // The castle's speed is its mana per game second.
         mSpeedMana = infor.baseSpeed;
         mManaTime = 0;
-        SetState(runState);
     }
     #endregion
 

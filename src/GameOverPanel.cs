@@ -40,14 +40,13 @@ public class GameOverPanel : MonoBehaviour
 
     /// <summary>
     /// Resume turns the control panel back on, sets the state to Playing and restarts the battle
-    /// music. It also resets all armies first.
+    /// music.
     /// </summary>
     public void ButtonResum()
     {
         UIManager.Instance.panelMainGame.panelControl.gameObject.SetActive( true );
         GameManager.Instance.gameState = GameState.Playing;
         SoundManager.Instance.PlayMusic( SoundType.MusicBackground2,true );
-        GameManager.Instance.ResetAllArmy();
         Hide();
     }
     #endregion

@@ -53,6 +53,8 @@ public class Heal : Army {
             if (mIndexFrame >= arraySprite.Length - 1) {
                 mIndexFrame = 0;
                 if (!isActive) {
+                    // What the heal touched during its animation is hit as it ends.
+                    CheckDistance();
                     gameObject.SetActive(false);
                     PoolManager.Pools["Pool"].Despawn(transform);
                     return false;
@@ -65,6 +67,13 @@ public class Heal : Army {
         }
         // Always returns false, so callers never see a finished cycle.
         return false;
+    }
+
+    /// <summary>
+    /// The heal touches both sides, so every unit entering its range is listed for CheckDistance.
+    /// </summary>
+    public override void Collision(Collider2D other) {
+        listArmyCollision.Add(other.GetComponent<Army>());
     }
 
     public override void SetOwner(Army owner) {

@@ -62,13 +62,14 @@ public class Priest : Army
         mDamage = infor.baseDamage;
         mHealth = infor.baseHealth;
         mMana = infor.manaDead;
+        SetState(runState);
         gameObject.SetActive(true);
     }
 
     public override void Run()
     {
         transform.Translate(Vector3.right * Time.deltaTime * mSpeed * GameManager.Instance.gameSpeed);
-
+        CheckInRange();
         PlayAnimation(arraySpriteRun, true);
     }
 
@@ -92,7 +93,16 @@ public class Priest : Army
 
     public override void Attack()
     {
-        PlayAnimation(arraySpriteAttack, true);
+        if (PlayAnimation(arraySpriteAttack, true))
+        {
+            if ((mArmyTarget = GetTargetArmy()) == null)
+            {
+                SetState(runState);
+                return;
+            }
+            // An ally that CheckInRange chose is healed, a negative hit as Heal gives; a foe takes magic damage.
+            mArmyTarget.TakeDamage(mArmyTarget.GetObjectType() == mType ? -mDamage : mDamage, mTypeAttack, this);
+        }
     }
 
     private void CheckInRange()

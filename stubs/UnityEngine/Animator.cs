@@ -38,6 +38,12 @@ namespace UnityEngine
             mPlayCount++;
         }
 
+        // As in Unity, an animator switched on again starts over from its default state, the first clip registered.
+        internal override void OnEngineEnable()
+        {
+            if (mClips.Count > 0) Play(mClips[0].name, -1, 0f);
+        }
+
         internal void Advance(float deltaTime)
         {
             if (!mRunning || !isActiveAndEnabled) return;
