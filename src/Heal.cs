@@ -6,8 +6,8 @@ using DG.Tweening.Plugins.Core.PathCore;
 using DG.Tweening.Core.Easing;
 
 /// <summary>
-/// A short-lived pooled effect: it hits everything in its collision list once at Init, healing its
-/// own side and damaging the other, then despawns when its animation ends.
+/// A short-lived pooled effect: it hits everything in its collision list once, healing its own side
+/// and damaging the other, as its animation ends and it despawns.
 /// </summary>
 public class Heal : Army {
 
@@ -27,7 +27,6 @@ public class Heal : Army {
             gameObject.layer = GameConfig.LAYER_PLAYER;
         }
         arraySpriteAttack = GameManager.Instance.arraySpriteThunder.arraySprite[0].arraySpriteAttackPerLevel;
-        // Everything in the list is hit once, here, at Init time; Update only plays the animation.
         CheckDistance();
     }
 

@@ -77,10 +77,9 @@ public class BattleTests : SceneTest
         Assert.True(UIManager.Instance.panelMainGame.panelWin.gameObject.activeSelf);
         Assert.Equal((100 + stars * 20).ToString(), UIManager.Instance.panelMainGame.panelWin.txtTotalValue.text);
         Assert.True(Gm.spiritNumber > 0);
-        Assert.Contains("HUMAN ENEMY", "" + Gm.listEnemyActive.Count, StringComparison.Ordinal == StringComparison.Ordinal ? "HUMAN ENEMY" : "");
 
         Run("tap WinPanel ButtonNext", "wait 1");
-        Assert.Equal(1, Gm.level);
+        Assert.True(UIManager.Instance.panelHome.gameObject.activeSelf);
     }
 
     [Fact]
@@ -107,24 +106,129 @@ public class BattleTests : SceneTest
     }
 
     [Fact]
-    public void J5_BossLevel_WavesEndOfWaveEnemiesBossAndDebugSpawner()
+    public void J5_BossLevel_WaveMana_EndOfWaveEnemies_BossAndDebugSpawner()
     {
         Save(1, "HUMAN");
         Scene.Load();
         StartLevel(5, "HUMAN");
         Run("wait 2");
-        // Level 5's enemy castle starts at 4000 or less: the Berserker boss comes at once.
+        // Level 5 has a boss: the Berserker comes once the enemy castle falls to 4000 or less.
+        Assert.True(Gm.castleEnemy.mHealth > 4000);
+        Assert.Null(Unit(Gm.listEnemyActive, TYPE_ARMY.BERSERKER));
+        Run("tap CastleEnemyControl TakeDamage 1000 Physic");
         Assert.NotNull(Unit(Gm.listEnemyActive, TYPE_ARMY.BERSERKER));
-
+        int count = Gm.listEnemyActive.Count;
         Run("tap EnemyInit Click");
-        Assert.Equal(TYPE_ARMY.HUMAN, ((Army)typeof(GameManager).GetField("mEnemyFromPool", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Gm)).GetTypeArmy());
+        Assert.Equal(count + 1, Gm.listEnemyActive.Count);
 
-        // The waves run out, then the end-of-waves boss (HUMAN at level index 4) is sent.
-        FieldInfo waves = typeof(GameManager).GetField("mNumberWave", BindingFlags.NonPublic | BindingFlags.Instance);
-        waves.SetValue(Gm, 0);
-        Gm.castle.AddMana(0);
-        Run("wait 16");
-        Assert.StartsWith("Wave : ", UIManager.Instance.txtStart.text);
-        Assert.True(Gm.manaEnemy <= Gm.levelInfor.meatInWave[Gm.levelInfor.numWave - 1]);
+        // After 30 game seconds the first wave gets its mana and shows its number.
+        Run("wait 15");
+        Assert.Equal("Wave : 1", UIManager.Instance.txtStart.text);
+        Assert.True(Gm.manaEnemy <= Gm.levelInfor.meatInWave[0]);
+
+        // With no wave left, the end-of-waves boss comes and the counter shows full.
+        typeof(GameManager).GetField("mNumberWave", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Gm, 0);
+        typeof(GameManager).GetMethod("InitWavePool", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Gm, null);
+        Assert.Equal("WAVE: 4/4", UIManager.Instance.panelMainGame.wave.text);
+        Army boss = null;
+        foreach (Army a in Gm.listEnemyActive)
+        {
+            if (a.GetTypeArmy() == TYPE_ARMY.HUMAN && a.mHealth == 5000)
+            {
+                boss = a;
+            }
+        }
+        Assert.NotNull(boss);
+    }
+
+    [Fact]
+    public void J6_Skills_PaidInSpirit_Volley_ManaUpgrade_PauseSpeedAndEndPanels()
+    {
+        Save(1, "HUMAN");
+        Scene.Load();
+        StartLevel(3, "HUMAN");
+        Run("wait 14");
+        Army enemy = Unit(Gm.listEnemyActive, TYPE_ARMY.HUMAN);
+        Input.SetMousePosition(Camera.main.WorldToScreenPoint(enemy.transform.position));
+        Run("tap ButtonSkill@ButtonThunder ButtonThunderDown");
+        Assert.False(Gm.effectSkillSpecific.gameObject.activeSelf);   // refused without spirit
+        Gm.AddSpirit(100);
+        Run("tap ButtonSkill@ButtonThunder ButtonThunderDown");
+        Assert.True(Gm.effectSkillSpecific.gameObject.activeSelf);
+        Assert.Equal(100, Gm.spiritNumber);                             // aiming costs nothing
+        Run("tap ButtonSkill@ButtonThunder ButtonThunderUp", "wait 1");
+        Assert.False(Gm.listEnemyActive.Contains(enemy));                // struck at the pointer
+        Assert.Equal(70 + 1, Gm.spiritNumber);                           // 30 paid, 1 back for the kill
+
+        Run("tap ButtonArmy@ButtonArmy0 ButtonArmyClick", "wait 1");
+        Army mine = Unit(Gm.listArmyActive, TYPE_ARMY.HUMAN);
+        mine.TakeDamage(60, TypeAttack.Physic);
+        Input.SetMousePosition(Camera.main.WorldToScreenPoint(mine.transform.position));
+        int spirit = Gm.spiritNumber;
+        Run("tap ButtonSkill@ButtonHeal ButtonHeal", "wait 1");
+        Assert.Equal(110, mine.mHealth);
+        Assert.InRange(Gm.spiritNumber, spirit - 20, spirit - 18);      // 20 paid, the heal hurts enemies it touches
+
+        spirit = Gm.spiritNumber;
+        Run("tap ButtonSkill@ButtonBerserk ButtonBerserkUp");
+        Assert.Equal(State.Berserk, mine.currentEffect[0].GetTypeState());
+        Assert.Equal(spirit - 50, Gm.spiritNumber);
+        Run("tap ButtonSkill@ButtonFreeze ButtonFreeze");                 // refused: 40 needed
+        Gm.AddSpirit(40);
+        Run("wait 2", "tap ButtonSkill@ButtonFreeze ButtonFreeze");
+        foreach (Army a in Gm.listEnemyActive)
+        {
+            Assert.Equal(State.Freeze, a.currentState.GetTypeState());
+        }
+
+        // The volley after its charge: every enemy takes the castle's damage (55 at castle level 1; a Human has no armour).
+        Run("wait 10");
+        Army target = Unit(Gm.listEnemyActive, TYPE_ARMY.HUMAN);
+        int health = target.mHealth;
+        Run("tap ButtonSkillArrow Click");
+        Assert.Equal(health - 55, target.mHealth);
+
+        Gm.mana = 1000;
+        for (int i = 0; i < 5; i++)
+        {
+            Run("tap ButtonUpgradeManaSpeed Click");
+        }
+        Assert.InRange(Gm.mana, 1000 - 750, 1000 - 700);                // 50+100+150+200+250 paid, a few frames of income
+        Assert.Equal("MAX", UIManager.Instance.panelMainGame.btnUpgradeManaSpeed.txtLevel.text);
+
+        int units = Gm.listArmyActive.Count;
+        Run("tap MainGameControl PauseGame", "wait 2");
+        Assert.Equal(GameState.Pause, Gm.gameState);
+        Run("tap GameOverPanel@panelPauseGame ButtonResum");
+        Assert.Equal(GameState.Playing, Gm.gameState);
+        Assert.Equal(units, Gm.listArmyActive.Count);
+
+        Run("tap MainGameControl SetGameSpeed");
+        Assert.Equal("x1", UIManager.Instance.panelMainGame.txtTextGameSpeed.text);
+        Run("tap MainGameControl SetGameSpeed", "tap MainGameControl SetGameSpeed");
+        Assert.Equal(2f, Gm.gameSpeed);
+        Assert.Equal("x4", UIManager.Instance.panelMainGame.txtTextGameSpeed.text);
+
+        Gm.castle.TakeDamage(100000, TypeAttack.Physic);
+        Run("wait 1", "tap GameOverPanel@panelGameOver ButtonReplay", "wait 1");
+        Assert.True(UIManager.Instance.panelSelectLevel.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void Rules_StarsByTimeLeft()
+    {
+        Save(1, "HUMAN");
+        Scene.Load();
+        StartLevel(1, "HUMAN");
+        Run("wait 2");
+        FieldInfo time = typeof(GameManager).GetField("mTimePlay", BindingFlags.NonPublic | BindingFlags.Instance);
+        float[] left = { 100f, 150f, 210f };
+        for (int stars = 1; stars <= 3; stars++)
+        {
+            Gm.gameState = GameState.Playing;
+            time.SetValue(Gm, left[stars - 1]);
+            Gm.Win();
+            Assert.Equal(stars, PlayerPrefs.GetInt("Level0"));
+        }
     }
 }

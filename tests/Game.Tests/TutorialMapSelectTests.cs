@@ -70,7 +70,7 @@ public class TutorialMapSelectTests : SceneTest
         Assert.Equal(GameState.Tutorial, gm.gameState);
 
         int spirit = gm.spiritNumber;
-        Run("tap CastleEnemyControl TakeDamage 700 Physic");
+        Run("tap CastleEnemyControl TakeDamage 2600 Physic");
         Assert.Contains(gm.listEnemyActive, e => e.GetTypeArmy() == TYPE_ARMY.BERSERKER);
         Assert.Equal(spirit + 50, gm.spiritNumber);
         Assert.Equal("Boss !!!", game.tutorialArmy.text);
