@@ -42,10 +42,8 @@ public class Olaf : Army
         }
 
         mRandomXPosition = UnityEngine.Random.Range(0, mMaxRandomXPosition);
-        if (mType == OBJECT_TYPE.MY_ARMY)
+        if (type == OBJECT_TYPE.MY_ARMY)
         {
-            // This test reads mType, which is only assigned further down, so a pooled unit sees
-            // the type from its previous spawn.
             transform.position += new Vector3(0, mRandomXPosition, 0);
         }
         else

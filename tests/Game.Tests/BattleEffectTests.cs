@@ -126,4 +126,17 @@ public class BattleEffectTests : SceneTest
         Assert.True(knight.mHealth <= hurt - 48);                         // 60 less the Knight's 20% armour, at least
         Assert.DoesNotContain(boomer, Gm.listArmyActive);
     }
+
+    [Fact]
+    public void FirstOlaf_OnThePlayersSide_StandsAtThePlayersHeight()
+    {
+        BattleTests.Save(1, "OLAF");
+        Scene.Load();
+        BattleTests.StartLevel(1, "OLAF");
+        Gm.mana = 500;
+        Run("tap ButtonArmy@ButtonArmy0 ButtonArmyClick");
+        Army olaf = BattleTests.Unit(Gm.listArmyActive, TYPE_ARMY.OLAF);
+        float lift = olaf.transform.position.y - Gm.positionInitPlayer.transform.position.y;
+        Assert.InRange(lift, 0f, 0.3f);
+    }
 }
