@@ -429,22 +429,15 @@ public static class Scene
         {
             Sprite_Army_State_Level s = new Sprite_Army_State_Level();
             s.icon = Sprite.Create("icon" + i);
-            FieldInfo f = typeof(Sprite_Army_State_Level).GetField("arraySprite");
-            Type et = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType.GetGenericArguments()[0];
-            Array levels = Array.CreateInstance(et, 6);
-            for (int j = 0; j < levels.Length; j++)
+            s.arraySprite = new Sprite_Army_State[6];
+            for (int j = 0; j < s.arraySprite.Length; j++)
             {
-                object level = Activator.CreateInstance(et);
-                foreach (FieldInfo sf in et.GetFields())
-                {
-                    if (sf.FieldType == typeof(Sprite[]))
-                    {
-                        sf.SetValue(level, Sprites(sf.Name, 4));
-                    }
-                }
-                levels.SetValue(level, j);
+                Sprite_Army_State level = new Sprite_Army_State();
+                level.arraySpriteAttackPerLevel = Sprites("arraySpriteAttackPerLevel", 4);
+                level.arraySpriteDeadPerLevel = Sprites("arraySpriteDeadPerLevel", 4);
+                level.arraySpriteRunPerLevel = Sprites("arraySpriteRunPerLevel", 4);
+                s.arraySprite[j] = level;
             }
-            f.SetValue(s, f.FieldType.IsArray ? (object)levels : Activator.CreateInstance(f.FieldType, levels));
             result[i] = s;
         }
         return result;

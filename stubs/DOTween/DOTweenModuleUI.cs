@@ -6,17 +6,7 @@ namespace DG.Tweening
 {
     public static class DOTweenModuleUI
     {
-        public static Tweener DOFade(this Image target, float endValue, float duration)
-        {
-            float start = target.color.a;
-            return new Tweener(target, duration, p => {
-                Color c = target.color;
-                c.a = start + (endValue - start) * p;
-                target.color = c;
-            });
-        }
-
-        public static Tweener DOFade(this Text target, float endValue, float duration)
+        public static Tweener DOFade(this Graphic target, float endValue, float duration)
         {
             float start = target.color.a;
             return new Tweener(target, duration, p => {
