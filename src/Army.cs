@@ -154,6 +154,7 @@ public class Army : MonoBehaviour
 		{
 			range.TurnOnRange();
 		}
+		mType = type;
 		IsEvolution();
 	}
 

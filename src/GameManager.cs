@@ -199,7 +199,8 @@ public class GameManager : MonoBehaviour
         UIManager.Instance.panelMainGame.SetWave(mNumberWave, levelInfor.numWave);
         // Seeds the cost of the first enemy so InitEnemy can compare against it on the first
         // frame.
-        mNextMana = dataArmy.lstArmy[(int) RandomEnemy()].mana;
+        mNextTypeEnemy = RandomEnemy();
+        mNextMana = dataArmy.lstArmy[(int) mNextTypeEnemy].mana;
         mTime = 0;
         mIsInWave = false;
         cameraControl.isUseSkill = false;

@@ -183,6 +183,7 @@ public class InforPanelControl : MonoBehaviour {
             // The flag is written first so that the Init call below takes the evolved branch,
             // redraws the boosted stats and disables the button.
             PlayerPrefs.SetInt("Evolution" + type.ToString(), 1);
+            GameManager.Instance.AddGold(-priceEvolution);
             UIManager.Instance.panelUpgradeArmy.panelInfor.Init(type, imgAvatar.sprite, btnArmyUpgrade);
             particleUpgrade.SetActive(true);
         }

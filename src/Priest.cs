@@ -124,6 +124,7 @@ public class Priest : Army
                         if (army.GetTypeArmy() != TYPE_ARMY.PRIEST)
                         {
                             listArmyCollision.Add(army);
+                            army.AddAttackList(this);
                             return;
                         }
                     }
@@ -136,6 +137,7 @@ public class Priest : Army
                 {
                     mIndexFrame = 0;
                     listArmyCollision.Add(army);
+                    army.AddAttackList(this);
                     return;
                 }
             }

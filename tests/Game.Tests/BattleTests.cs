@@ -231,4 +231,61 @@ public class BattleTests : SceneTest
             Assert.Equal(stars, PlayerPrefs.GetInt("Level0"));
         }
     }
+
+    [Fact]
+    public void Rules_LevelEnemies_EvolutionBySide_PriestTargetDies_EvolutionIsPaid()
+    {
+        Save(1, "HUMAN", "PRIEST");
+        PlayerPrefs.SetInt("Gold", 5000);
+        Scene.Load();
+        Run("tap HomeControl TouchToStart", "wait 1", "tap HomeControl BtnUpgrade", "wait 1", "tap UpgradeManager BtnUpgradeArmy", "wait 1",
+            "tap ButtonArmyUpgrade@ButtonHUMAN ButtonArmyUpgradeClick", "tap InforPanelControl ButtonEvolution");
+        Assert.Equal(1, PlayerPrefs.GetInt("EvolutionHUMAN"));
+        Assert.Equal(5000 - 2000, PlayerPrefs.GetInt("Gold"));
+        Assert.Equal("3000", UIManager.Instance.panelUpgradeArmy.txtGold.text);
+
+        // The player's evolved unit gets its bonus; an enemy made from the same pooled unit does not.
+        Run("tap UpgradeArmy BtnBack", "wait 1");
+        StartLevel(19, "HUMAN", "PRIEST");
+        Gm.mana = 1000;
+        Run("wait 1", "tap ButtonArmy@ButtonArmy0 ButtonArmyClick");
+        Army human = Unit(Gm.listArmyActive, TYPE_ARMY.HUMAN);
+        int health = Gm.arrayCurrenLevelArmyInfor[(int)TYPE_ARMY.HUMAN].baseHealth;
+        Assert.Equal(health + (int)(health * 0.25f), human.mHealth);
+        human.TakeDamage(100000, TypeAttack.Physic);
+        Run("wait 1");
+        Army enemy = Gm.InitEnemy(TYPE_ARMY.HUMAN);
+        Assert.Same(human, enemy);
+        Assert.Equal(Gm.arrayEnemyCurrentLevel[(int)TYPE_ARMY.HUMAN].baseHealth, enemy.mHealth);
+
+        // A Priest whose target dies lets it go and carries on.
+        Army priest = Gm.InitEnemy(TYPE_ARMY.PRIEST);
+        enemy.transform.position = priest.transform.position - new Vector3(1, 0.5f, 0);
+        Run("wait 1");
+        Assert.Contains(enemy, priest.listArmyCollision);
+        enemy.TakeDamage(100000, TypeAttack.Physic);
+        Assert.DoesNotContain("error", Run("wait 2"));
+        Assert.DoesNotContain(enemy, priest.listArmyCollision);
+
+        // Another level draws its enemies from its own list from the first one on, whatever this one drew last.
+        FieldInfo next = typeof(GameManager).GetField("mNextTypeEnemy", BindingFlags.NonPublic | BindingFlags.Instance);
+        for (int i = 0; i < 60 && (TYPE_ARMY)next.GetValue(Gm) == TYPE_ARMY.HUMAN; i++)
+        {
+            Run("wait 0.5");
+        }
+        Assert.NotEqual(TYPE_ARMY.HUMAN, next.GetValue(Gm));
+        Run("tap CastleControl TakeDamage 100000 Physic", "wait 1", "tap GameOverPanel@panelGameOver ButtonMainMenu", "wait 1",
+            "tap ButtonLevel@ButtonLevel1 Click", "wait 1", "tap LevelSetectControl ButtonPlay", "wait 1",
+            "tap ButtonArmySelect@SelectHUMAN ButtonClick", "tap ArmySelectControl ButtonStart");
+        HashSet<TYPE_ARMY> types = new HashSet<TYPE_ARMY>();
+        for (int i = 0; i < 40; i++)
+        {
+            Run("wait 0.5");
+            foreach (Army a in Gm.listEnemyActive)
+            {
+                types.Add(a.GetTypeArmy());
+            }
+        }
+        Assert.Equal(new[] { TYPE_ARMY.HUMAN }, types);
+    }
 }
