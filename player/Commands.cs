@@ -15,7 +15,8 @@ public static class Commands
 {
     #region Fields
     public const string HELP =
-        "tap <Component>[@<object>] <Method> [args...]  call a handler (args: int, float, bool, string, enum name)\n" +
+        "tap <Component>[@<object>] <Method> [args...]  call a handler on a shown object (args: int, float, bool, string, enum name)\n" +
+        "press <button>[/...]                          press a shown Button by its object name (or a path ending in it)\n" +
         "down <x> <y> | up <x> <y>                      press / release the pointer at a screen point\n" +
         "drag <x1> <y1> <x2> <y2>                       press, move and release\n" +
         "wait <seconds>                                 run the game for that long\n" +
@@ -42,6 +43,8 @@ public static class Commands
             {
                 case "tap":
                     return Tap(w);
+                case "press":
+                    return Press(w);
                 case "down":
                     Pointer(Num(w, 1), Num(w, 2), true, w.Length == 3);
                     return "";
@@ -152,6 +155,12 @@ public static class Commands
             {
                 continue;
             }
+            // A scene's button calls only public methods; the editor's context menu calls its tools.
+            if (!m.IsPublic && !m.IsDefined(typeof(ContextMenu), false))
+            {
+                problem = w[2] + " on " + target[0] + " is not a handler a button can call";
+                continue;
+            }
             object[] values = new object[ps.Length];
             bool ok = true;
             for (int i = 0; i < ps.Length && ok; i++)
@@ -184,9 +193,65 @@ public static class Commands
         {
             throw new ArgumentException(problem);
         }
+        // A handler that the scene wires to a button is reached through that button.
+        foreach (KeyValuePair<Button, UnityEngine.Events.UnityAction> wired in Scene.wiredButtons)
+        {
+            if (wired.Value.Target == c && wired.Value.Method == method)
+            {
+                return Press(wired.Key);
+            }
+        }
+        if (!c.gameObject.activeInHierarchy)
+        {
+            throw new ArgumentException(c.name + " is not shown");
+        }
         object result = method.Invoke(c, args);
         EngineLoop.RunFrame(Scene.STEP);
         return method.ReturnType == typeof(void) ? "" : "-> " + result;
+    }
+
+    static string Press(string[] w)
+    {
+        if (w.Length != 2)
+        {
+            throw new ArgumentException("usage: press <button>[/...]");
+        }
+        string[] path = w[1].Split('/');
+        Button found = null;
+        foreach (GameObject go in EngineLoop.AllGameObjects)
+        {
+            Button b = go.GetComponent<Button>();
+            if (b != null && Ends(go.transform, path, path.Length - 1) && (found == null || (!found.gameObject.activeInHierarchy && go.activeInHierarchy)))
+            {
+                found = b;
+            }
+        }
+        if (found == null)
+        {
+            throw new ArgumentException("no button named " + w[1] + " in the scene");
+        }
+        return Press(found);
+    }
+
+    /// <summary>A button answers only while it is shown and interactable, as on screen.</summary>
+    static string Press(Button button)
+    {
+        if (!button.gameObject.activeInHierarchy)
+        {
+            return button.name + " is not shown";
+        }
+        if (!button.interactable)
+        {
+            return button.name + " is disabled";
+        }
+        button.onClick.Invoke();
+        EngineLoop.RunFrame(Scene.STEP);
+        return "";
+    }
+
+    static bool Ends(Transform t, string[] path, int i)
+    {
+        return i < 0 || (t != null && t.name == path[i] && Ends(t.parent, path, i - 1));
     }
 
     static Component Find(string typeName, string objectName)
@@ -253,8 +318,9 @@ public static class Commands
 
     #region Screen
     /// <summary>
-    /// The active panels, each active Text under the canvas with its content, the disabled buttons,
-    /// the battle figures, the units on the field and the sounds.
+    /// The shown panels, each active Text under the canvas with its content, the disabled buttons,
+    /// the map's nodes, the army selection, the battle figures, the units on the field with their
+    /// states, and the sounds.
     /// </summary>
     public static string Screen()
     {
@@ -262,12 +328,11 @@ public static class Commands
         UIManager ui = UIManager.Instance;
         GameManager gm = GameManager.Instance;
         List<string> panels = new List<string>();
-        foreach (FieldInfo f in typeof(UIManager).GetFields())
+        foreach (Transform t in ui.GetComponentsInChildren<Transform>(false))
         {
-            Component c = f.GetValue(ui) as Component;
-            if (c != null && !(c is Text) && c.gameObject.activeInHierarchy)
+            if (t.name.StartsWith("panel"))
             {
-                panels.Add(f.Name);
+                panels.Add(t.name);
             }
         }
         if (gm.worldMap.gameObject.activeInHierarchy)
@@ -288,6 +353,40 @@ public static class Commands
             {
                 sb.AppendLine("  " + Path(button.transform, ui.transform) + ": (disabled)");
             }
+        }
+        if (gm.worldMap.gameObject.activeInHierarchy)
+        {
+            sb.Append("map:");
+            foreach (ButtonLevel node in gm.worldMap.GetComponentsInChildren<ButtonLevel>(false))
+            {
+                int stars = 0;
+                foreach (GameObject star in node.arrayStar)
+                {
+                    stars += star.activeSelf ? 1 : 0;
+                }
+                string state = node.animator.currentState == "CurrentMap" ? "current" : node.animator.currentState == "MapLockAnim" ? "locked" : "open";
+                sb.Append(" " + node.level + " " + state + (stars > 0 ? " " + new string('*', stars) : "") + ",");
+            }
+            sb.Length--;
+            sb.AppendLine();
+        }
+        ArmySelectControl select = ui.panelSelectArmy;
+        if (select.gameObject.activeInHierarchy)
+        {
+            List<string> offered = new List<string>();
+            foreach (ButtonArmySelect button in select.arrayButtonArmySelect)
+            {
+                if (button.gameObject.activeInHierarchy)
+                {
+                    offered.Add(button.type.ToString());
+                }
+            }
+            List<string> slots = new List<string>();
+            foreach (ButtonArmyIsSelected slot in select.arrayButtonArmyIsSelected)
+            {
+                slots.Add(slot.spriteLock.gameObject.activeSelf ? "locked " + slot.price : slot.type == TYPE_ARMY.NULL ? "empty" : slot.type.ToString());
+            }
+            sb.AppendLine("army: offered " + string.Join(", ", offered) + "; slots " + string.Join(", ", slots));
         }
         sb.AppendLine("gold " + gm.gold + "  mana " + gm.mana + "  spirit " + gm.spiritNumber + "  state " + gm.gameState +
                       "  level " + (gm.level + 1) + "  speed " + gm.gameSpeed);
@@ -318,7 +417,12 @@ public static class Commands
     {
         if (army != null && army.gameObject.activeInHierarchy)
         {
-            sb.Append(" [" + army.GetTypeArmy() + " " + army.GetObjectType() + " " + army.mHealth + "]");
+            string states = army.currentState == null ? "" : " " + army.currentState.GetTypeState();
+            foreach (ArmyStateBase effect in army.currentEffect)
+            {
+                states += "+" + effect.GetTypeState();
+            }
+            sb.Append(" [" + army.GetTypeArmy() + " " + army.GetObjectType() + " " + army.mHealth + states + "]");
         }
     }
 

@@ -28,6 +28,10 @@ public static class Scene
         typeof(Priest), typeof(Paladin), typeof(Berserk), typeof(Gangdas), typeof(Boomer)
     };
 
+    /// <summary>The buttons that the scene wires to a handler, so a tap of that handler goes through its button.</summary>
+    public static readonly Dictionary<Button, UnityEngine.Events.UnityAction> wiredButtons =
+        new Dictionary<Button, UnityEngine.Events.UnityAction>();
+
     static Transform mPrefabRoot;
     #endregion
 
@@ -51,11 +55,13 @@ public static class Scene
         for (int i = 0; i < rows.Count; i++)
         {
             rows[i].name = "Achievement" + AchievementManager.Instance.listAchievements[i].type;
+            Wire(rows[i].buttonClaim, rows[i].ButtonClaimClick);
         }
     }
 
     static void Build(string dataFolder)
     {
+        wiredButtons.Clear();
         mPrefabRoot = Obj("Prefabs", null).transform;
         mPrefabRoot.gameObject.SetActive(false);
 
@@ -81,6 +87,9 @@ public static class Scene
         ui.txtStart = BuildStartText(ui.transform);
         ads.panelQuest = ui.panelQuest;
         rate.popupRateUs = ui.panelRAteUs.gameObject;
+        rate.btnYes = Child(rate.popupRateUs.transform, "btnYes").AddComponent<Button>();
+        rate.btnLater = Child(rate.popupRateUs.transform, "btnLater").AddComponent<Button>();
+        rate.btnNever = Child(rate.popupRateUs.transform, "btnNever").AddComponent<Button>();
         Fill(rate);
         BuildHome(ui);
         BuildMainGame(ui);
@@ -99,6 +108,8 @@ public static class Scene
         }
         AddFades(ui.transform);
         SettingControl setting = ui.panelHome.panelSetting;
+        // The home screen's settings button opens the settings panel, which is hidden until then.
+        Wire(Child(ui.panelHome.transform, "btnSetting").AddComponent<Button>().gameObject, setting.ButtonSetting);
         setting.slideMusic.onValueChanged.AddListener(v => setting.SliderMusic());
         setting.slideSound.onValueChanged.AddListener(v => setting.SlideSound());
         ui.animatorStartText = ui.txtStart.GetComponent<Animator>();
@@ -122,8 +133,11 @@ public static class Scene
         gm.arraySpritePerLevelEnemy = ArmySprites(22);
         gm.arraySpriteThunder = ArmySprites(1)[0];
         Fill(gm);
-        gm.bossAppearEffect.SetActive(false);
-        gm.claimGoldEffect.SetActive(false);
+        Live(gm.bossAppearEffect);
+        Live(gm.claimGoldEffect);
+        Live(ui.panelUpgradeArmy.panelInfor.particleUpgrade);
+        Live(ui.panelUpgradeSkill.particleUpgrade);
+        Live(ui.panelUpgradeBase.particleUpgrade);
         gm.effectSkillSpecific.gameObject.SetActive(false);
         Obj("EnemyInit", null).AddComponent<EnemyInit>().typeArmy = TYPE_ARMY.HUMAN;
 
@@ -166,12 +180,14 @@ public static class Scene
     {
         MainGameControl game = Panel<MainGameControl>(ui.transform, "panelMainGame");
         ui.panelMainGame = game;
+        // The unit buttons, the arrow skill and the mana-speed upgrade sit on panelControl, which a battle turns on and its end off.
+        game.panelControl = Fill(Child(game.transform, "panelControl").AddComponent<PanelControl>());
+        Transform control = game.panelControl.transform;
         game.arrayButtonArmy = new ButtonArmy[6];
         for (int i = 0; i < game.arrayButtonArmy.Length; i++)
         {
-            game.arrayButtonArmy[i] = Fill(Child(game.transform, "ButtonArmy" + i).AddComponent<ButtonArmy>());
+            game.arrayButtonArmy[i] = Fill(Child(control, "ButtonArmy" + i).AddComponent<ButtonArmy>());
         }
-        game.panelControl = Fill(Child(game.transform, "panelControl").AddComponent<PanelControl>());
         // The skill buttons pay; the panel's press only arms the aim (ButtonSkill: "the cost is checked but not spent").
         game.panelControl.numberSpirit = 0;
         string[] skills = { "ButtonThunder", "ButtonHeal", "ButtonFreeze", "ButtonBerserk" };
@@ -181,11 +197,13 @@ public static class Scene
             ButtonSkill skill = Fill(Child(game.panelControl.transform, skills[i]).AddComponent<ButtonSkill>());
             skill.numberSpirit = spirits[i];
         }
-        game.buttonSkill = Fill(Child(game.transform, "buttonSkill").AddComponent<ButtonSkillArrow>());
+        game.buttonSkill = Fill(Child(control, "buttonSkill").AddComponent<ButtonSkillArrow>());
         game.buttonSkill.timeDelay = 20;
-        GameObject mana = Child(game.transform, "btnUpgradeManaSpeed");
+        game.buttonSkill.txtTutorial.text = "Arrows are ready: tap the arrow skill";
+        GameObject mana = Child(control, "btnUpgradeManaSpeed");
         mana.AddComponent<Image>();
         game.btnUpgradeManaSpeed = Fill(mana.AddComponent<ButtonUpgradeManaSpeed>());
+        game.btnUpgradeManaSpeed.txtTutorial.text = "Tap to upgrade the mana speed";
         game.panelWin = Panel<WinPanel>(game.transform, "panelWin");
         game.panelWin.arrayImageStar = Objects(game.panelWin.transform, "Star", 3);
 
@@ -197,6 +215,8 @@ public static class Scene
         Fill(skillControl);
         skillPanel.SetActive(false);
         Fill(game);
+        game.tutorialButtonArmyText.text = "Tap a unit to send it";
+        game.txtTextTutorSpeed.text = "Tap to change the game speed";
     }
 
     static void BuildSelect(UIManager ui)
@@ -248,6 +268,7 @@ public static class Scene
         evolution.AddComponent<Button>();
         army.panelInfor.btnEvolution = evolution;
         Fill(army.panelInfor);
+        Wire(evolution, army.panelInfor.ButtonEvolution);
         foreach (TYPE_ARMY type in sUnitTypes)
         {
             GameObject holder = Child(army.transform, "Upgrade" + type);
@@ -355,6 +376,20 @@ public static class Scene
         return text;
     }
 
+    static void Wire(GameObject button, UnityEngine.Events.UnityAction handler)
+    {
+        Button b = button.GetComponent<Button>();
+        b.onClick.AddListener(handler);
+        wiredButtons[b] = handler;
+    }
+
+    /// <summary>An effect that the code turns on and never off: hidden, and it hides itself again after a short time.</summary>
+    static void Live(GameObject effect)
+    {
+        effect.AddComponent<TimeToLive>().time = 1.5f;
+        effect.SetActive(false);
+    }
+
     static AnimationClip Clip(string name, float length, string endEvent)
     {
         AnimationClip clip = new AnimationClip();
@@ -409,7 +444,8 @@ public static class Scene
         for (int i = 0; i < levels; i++)
         {
             GameObject node = Child(go.transform, "ButtonLevel" + (i + 1));
-            node.transform.position = new Vector3(-6 + 2 * i, 0, 0);
+            // Spaced so that every node comes on screen within the span WorldMapHandler lets the map be dragged over.
+            node.transform.position = new Vector3(-6 + 1.1f * i, 0, 0);
             node.AddComponent<BoxCollider2D>();
             ButtonLevel button = node.AddComponent<ButtonLevel>();
             button.level = i + 1;
@@ -485,6 +521,10 @@ public static class Scene
         Army army = (Army)go.AddComponent(type);
         army.range = Range(go, army);
         Fill(army);
+        foreach (GameObject mark in new[] { army.posFreeze, army.posStun, army.posPoision, army.posShield })
+        {
+            mark.SetActive(false);
+        }
         return go;
     }
 

@@ -16,16 +16,18 @@ public class RateUsManager : MonoBehaviour
 
     private void OnEnable()
     {
-
+        AddButtonListeners();
     }
 
     private void OnDisable()
     {
-
+        RemoveButtonListener();
     }
 
     private void AddButtonListeners()
     {
+        // PromptPopup adds them again; each is kept once so a press answers once.
+        RemoveButtonListener();
         btnYes.onClick.AddListener(OnClickedYes);
         btnLater.onClick.AddListener(OnClickedLater);
         btnNever.onClick.AddListener(OnClickedNever);

@@ -288,4 +288,41 @@ public class BattleTests : SceneTest
         }
         Assert.Equal(new[] { TYPE_ARMY.HUMAN }, types);
     }
+
+    [Fact]
+    public void Screen_ShowsMapSelectionPanelsAndUnitStates_TheBattleControlsGoWithTheBattle()
+    {
+        Save(1, "HUMAN");
+        PlayerPrefs.SetInt("Level", 1);
+        PlayerPrefs.SetInt("Level0", 2);
+        PlayerPrefs.SetInt("Slot_Army", 2);
+        Scene.Load();
+        string screen = Run("tap HomeControl TouchToStart", "wait 1", "screen");
+        Assert.Contains("map: 1 current **, 2 locked, 3 locked", screen);
+        for (int i = 0; i < 8; i++)
+        {
+            Run("drag 1200 500 100 500");
+        }
+        Run("wait 2");
+        Assert.InRange(GameObject.Find("ButtonLevel40").transform.position.x, -8.4f, 8.4f);  // on screen at the map's end
+
+        screen = Run("drag 100 500 1200 500", "wait 2", "tap ButtonLevel@ButtonLevel1 Click", "wait 1", "tap LevelSetectControl ButtonPlay", "wait 1",
+            "tap ButtonArmySelect@SelectHUMAN ButtonClick", "screen");
+        Assert.Contains("army: offered HUMAN; slots HUMAN, empty, locked 2000, locked 3000, locked 4000, locked 5000", screen);
+
+        Run("tap ArmySelectControl ButtonStart", "wait 2");
+        Gm.mana = 100;
+        Run("tap ButtonArmy@ButtonArmy0 ButtonArmyClick");
+        Army human = Unit(Gm.listArmyActive, TYPE_ARMY.HUMAN);
+        Assert.False(human.posFreeze.activeSelf || human.posStun.activeSelf || human.posPoision.activeSelf || human.posShield.activeSelf);
+        human.Berserk();
+        Assert.Matches(@"\[HUMAN MY_ARMY \d+ Run\+Berserk\]", Run("screen"));
+
+        screen = Run("tap CastleEnemyControl TakeDamage 100000 Physic", "wait 1", "screen");
+        Assert.Contains("panelWin", screen);
+        Assert.Equal("ButtonArmy0 is not shown", Commands.Execute("tap ButtonArmy@ButtonArmy0 ButtonArmyClick"));
+        Gm.bossAppearEffect.SetActive(true);
+        Run("wait 2");
+        Assert.False(Gm.bossAppearEffect.activeSelf);
+    }
 }

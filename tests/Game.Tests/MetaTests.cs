@@ -253,7 +253,7 @@ public class MetaTests : SceneTest
         Assert.Contains("panelRAteUs", Run("screen"));
 
         int gold = GameManager.Instance.gold;
-        Run("tap RateUsManager OnClickedYes");
+        Run("press btnYes");
         Assert.StartsWith("market://details?id=", Application.lastOpenedURL);
         Assert.Equal(gold + 10000, PlayerPrefs.GetInt("Gold"));
         Assert.Equal("Receive 10000 gold", Quest());
@@ -272,12 +272,12 @@ public class MetaTests : SceneTest
         PlayerPrefs.SetInt("NUMOFLEVELPLAYED", 2);
         Run("tap RateUsManager CheckIfPromptRateDialogue");
         Assert.True(UIManager.Instance.panelRAteUs.gameObject.activeSelf);
-        Run("tap RateUsManager OnClickedLater");
+        Run("press btnLater");
         Assert.False(UIManager.Instance.panelRAteUs.gameObject.activeSelf);
         Assert.Equal(0, PlayerPrefs.GetInt("NUMOFLEVELPLAYED"));
 
         PlayerPrefs.SetInt("NUMOFLEVELPLAYED", 2);
-        Run("tap RateUsManager CheckIfPromptRateDialogue", "tap RateUsManager OnClickedNever");
+        Run("tap RateUsManager CheckIfPromptRateDialogue", "press btnNever");
         Assert.False(UIManager.Instance.panelRAteUs.gameObject.activeSelf);
         Assert.Equal(-9, PlayerPrefs.GetInt("NUMOFLEVELPLAYED"));
         Assert.Equal(0, GameManager.Instance.gold);

@@ -118,8 +118,8 @@ public class TutorialMapSelectTests : SceneTest
         Assert.True(Get<ButtonLevel>("ButtonLevel5").currentLevel.activeSelf);
         Assert.Equal("MapLockAnim", Get<ButtonLevel>("ButtonLevel6").animator.currentState);
 
-        // ButtonLevel5 sits at world x 2.
-        Run("down 784 360", "up 784 360", "wait 0.5");
+        // ButtonLevel5 sits at world x -1.6.
+        Run("down 525 360", "up 525 360", "wait 0.5");
         LevelSetectControl panel = UIManager.Instance.panelSelectLevel;
         Assert.True(panel.gameObject.activeSelf);
         Assert.Equal("LEVEL 5", panel.txtLevel.text);
