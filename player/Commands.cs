@@ -196,7 +196,7 @@ public static class Commands
         // A handler that the scene wires to a button is reached through that button.
         foreach (KeyValuePair<Button, UnityEngine.Events.UnityAction> wired in Scene.wiredButtons)
         {
-            if (wired.Value.Target == c && wired.Value.Method == method)
+            if (ReferenceEquals(wired.Value.Target, c) && wired.Value.Method == method)
             {
                 return Press(wired.Key);
             }
