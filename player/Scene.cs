@@ -432,7 +432,7 @@ public static class Scene
         go.AddComponent<BoxCollider2D>().size = new Vector2(2, 3);
         T castle = go.AddComponent<T>();
         castle.range = Range(go, castle);
-        Fill(castle);
+        HideMarks(Fill(castle));
         go.SetActive(false);
         return castle;
     }
@@ -520,12 +520,17 @@ public static class Scene
         body.size = new Vector2(0.6f, 1);
         Army army = (Army)go.AddComponent(type);
         army.range = Range(go, army);
-        Fill(army);
+        HideMarks(Fill(army));
+        return go;
+    }
+
+    /// <summary>The marks that the states show and hide start hidden.</summary>
+    static void HideMarks(Army army)
+    {
         foreach (GameObject mark in new[] { army.posFreeze, army.posStun, army.posPoision, army.posShield })
         {
             mark.SetActive(false);
         }
-        return go;
     }
 
     static ArmyRange Range(GameObject owner, Army army)
