@@ -98,6 +98,6 @@ public class UnityAdsManager : MonoBehaviour
     {
         GameManager.Instance.AddGold(1000);
        
-        panelQuest.Init("RECIEVE 500 coin", false);
+        panelQuest.Init("RECIEVE 1000 coin", false);
     }
 }

@@ -196,7 +196,7 @@ public class MetaTests : SceneTest
 
         Run("tap HomeControl VideoAds");
         Assert.Equal(11500, PlayerPrefs.GetInt("Gold"));
-        Assert.Equal("RECIEVE 500 coin", Quest());
+        Assert.Equal("RECIEVE 1000 coin", Quest());
     }
 
     [Fact]

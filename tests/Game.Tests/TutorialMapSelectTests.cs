@@ -91,6 +91,15 @@ public class TutorialMapSelectTests : SceneTest
     }
 
     [Fact]
+    public void Tutorial_Paused_EnemyEvolutionReadsTheFirstLevel_AndStaysUnevolved()
+    {
+        Scene.Load();
+        Run("tap HomeControl TouchToStart", "wait 3.1");
+        Assert.Equal(GameState.Pause, GameManager.Instance.gameState);
+        Assert.All(GameManager.Instance.listEnemyActive, e => Assert.False(e.GetEvolution()));
+    }
+
+    [Fact]
     public void TouchToStart_WithASavedGame_SkipsTheTutorialAndKeepsTheSave()
     {
         LoadSavedGame(3, 4, 700);
