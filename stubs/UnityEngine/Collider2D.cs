@@ -17,6 +17,8 @@ namespace UnityEngine
             half = new Vector2(LocalSize.x * Math.Abs(s.x) * 0.5f, LocalSize.y * Math.Abs(s.y) * 0.5f);
         }
 
+        internal override void OnEngineDisable() { EngineLoop.DropContacts(this); }
+
         internal bool Overlaps(Collider2D other)
         {
             Vector2 ca, ha, cb, hb;

@@ -108,8 +108,26 @@ namespace UnityEngine
             }
             foreach (KeyValuePair<Collider2D, Collider2D> p in enters)
             {
+                if (!p.Key.mEnabledState || !p.Value.mEnabledState) continue;
                 Send(p.Key, "OnTriggerEnter2D", p.Value, false);
                 Send(p.Value, "OnTriggerEnter2D", p.Key, false);
+            }
+        }
+
+        // As in Unity's 2D physics (callbacksOnDisable), a collider that is disabled, deactivated or destroyed ends its contacts at once.
+        internal static void DropContacts(Collider2D col)
+        {
+            List<KeyValuePair<Collider2D, Collider2D>> exits = new List<KeyValuePair<Collider2D, Collider2D>>();
+            foreach (KeyValuePair<long, KeyValuePair<Collider2D, Collider2D>> p in new List<KeyValuePair<long, KeyValuePair<Collider2D, Collider2D>>>(sContacts))
+            {
+                if (!ReferenceEquals(p.Value.Key, col) && !ReferenceEquals(p.Value.Value, col)) continue;
+                sContacts.Remove(p.Key);
+                exits.Add(p.Value);
+            }
+            foreach (KeyValuePair<Collider2D, Collider2D> p in exits)
+            {
+                Send(p.Key, "OnTriggerExit2D", p.Value, false);
+                Send(p.Value, "OnTriggerExit2D", p.Key, false);
             }
         }
 

@@ -139,4 +139,21 @@ public class BattleEffectTests : SceneTest
         float lift = olaf.transform.position.y - Gm.positionInitPlayer.transform.position.y;
         Assert.InRange(lift, 0f, 0.3f);
     }
+
+    [Fact]
+    public void Heal_AnEnemyDespawnedOnItsLastFrame_IsNotHit_AndTheHealDespawns()
+    {
+        Army knight = Battle(1);
+        Army human = Gm.InitEnemyTutorial(TYPE_ARMY.HUMAN);
+        human.transform.position = knight.transform.position;
+        human.TakeDamage(1000, TypeAttack.Physic);
+        int health = human.mHealth;
+        Run("wait 0.13");                                                // its death ends on the heal's last frame
+        Input.SetMousePosition(Camera.main.WorldToScreenPoint(human.transform.position));
+        Gm.AddSpirit(100);
+        Run("tap ButtonSkill@ButtonHeal ButtonHeal", "wait 0.8");
+        Assert.False(human.gameObject.activeSelf);
+        Assert.Equal(health, human.mHealth);
+        Assert.Equal(0, ActiveInPool("EFFECT_HEAL"));
+    }
 }
