@@ -101,11 +101,7 @@ namespace UnityEngine
             foreach (KeyValuePair<long, KeyValuePair<Collider2D, Collider2D>> old in sContacts)
                 if (!now.ContainsKey(old.Key)) exits.Add(old.Value);
             sContacts = now;
-            foreach (KeyValuePair<Collider2D, Collider2D> p in exits)
-            {
-                Send(p.Key, "OnTriggerExit2D", p.Value, false);
-                Send(p.Value, "OnTriggerExit2D", p.Key, false);
-            }
+            SendExits(exits);
             foreach (KeyValuePair<Collider2D, Collider2D> p in enters)
             {
                 if (!p.Key.mEnabledState || !p.Value.mEnabledState) continue;
@@ -124,6 +120,11 @@ namespace UnityEngine
                 sContacts.Remove(p.Key);
                 exits.Add(p.Value);
             }
+            SendExits(exits);
+        }
+
+        static void SendExits(List<KeyValuePair<Collider2D, Collider2D>> exits)
+        {
             foreach (KeyValuePair<Collider2D, Collider2D> p in exits)
             {
                 Send(p.Key, "OnTriggerExit2D", p.Value, false);
