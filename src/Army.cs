@@ -176,10 +176,10 @@ public class Army : MonoBehaviour
 		if (mShield > 0)
 		{
 			mShield -= damge;
-			if (mShield < 0)
+			if (mShield <= 0)
 			{
 				mHealth += mShield;
-				// mShield is negative here, so mHealth - mShield is the health before the
+				// mShield is zero or negative here, so mHealth - mShield is the health before the
 				// overflow. For example, 80 health and -20 shield gives 60/80.
 				healthBar.SetCurrentPercent((healthBar.GetPercent() * mHealth) / (mHealth - mShield));
 				shieldState.OnStateExit();

@@ -218,9 +218,8 @@ public class FireBurnState : ArmyStateBase
 
     public override void Tick()
     {
-        // This uses unscaled deltaTime, so burning ignores game speed.
-        mTime += Time.deltaTime;
-        mTimeOneTurn -= Time.deltaTime;
+        mTime += Time.deltaTime * GameManager.Instance.gameSpeed;
+        mTimeOneTurn -= Time.deltaTime * GameManager.Instance.gameSpeed;
         // Every 0.5 seconds it deals magic damage.
         if (mTimeOneTurn <= 0)
         {

@@ -30,12 +30,12 @@ public class ArrowControl : Army
     }
     void Update()
     {
-        // Outside Run and Tutorial the arrow goes back to the pool at once. The rest of this frame
-        // still runs on the despawned object.
+        // Outside Run and Tutorial the arrow goes back to the pool at once.
         if (GameManager.Instance.gameState != GameState.Playing  &&   GameManager.Instance.gameState!=GameState.Tutorial )
         {
             PathologicalGames.PoolManager.Pools["Pool"].Despawn(transform);
             gameObject.SetActive(false);
+            return;
         }
         // Arcing arrows are moved by SimulateProjectile. Only straight shots advance here.
         if (!mIsTargetPosition)
@@ -299,9 +299,9 @@ public class ArrowControl : Army
 
         Quaternion q = Quaternion.LookRotation(target - transform.position);
         if (mType == OBJECT_TYPE.ENEMY)
-            q.y = 0;
+            q.eulerAngles = new Vector3(q.eulerAngles.x, 0, q.eulerAngles.z);
         else
-            q.y = 180;
+            q.eulerAngles = new Vector3(q.eulerAngles.x, 180, q.eulerAngles.z);
         transform.rotation = Quaternion.Slerp(q, q, 3f * Time.deltaTime * GameManager.Instance.gameSpeed);
 
         velocity.x = Vx;

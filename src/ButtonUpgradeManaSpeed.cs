@@ -109,6 +109,13 @@ public class ButtonUpgradeManaSpeed : MonoBehaviour {
             isLock = true;
             txtLevel.text = "MAX";
             effectCanActive.SetActive(false);
+            // The last level ends the tutorial's pause too, as no next price can be reached.
+            if (mIsTutorial)
+            {
+                mIsTutorial = false;
+                GameManager.Instance.gameState = GameState.Tutorial;
+                txtTutorial.gameObject.SetActive(false);
+            }
         }
         else {
             sliderUpgrade.maxValue = priceManaUpgrade;
@@ -118,8 +125,8 @@ public class ButtonUpgradeManaSpeed : MonoBehaviour {
                 sliderUpgrade.value = GameManager.Instance.mana;
                 txtProgressMeat.text = sliderUpgrade.value + mSymboyDevide + sliderUpgrade.maxValue;
 
-                // The tutorial resumes only once the upgrade has been bought and the next price is
-                // out of reach.
+                // The tutorial resumes once the upgrade has been bought and the next price is out of
+                // reach.
                 if (mIsTutorial)
                 {
                     mIsTutorial = false;

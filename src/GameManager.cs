@@ -678,8 +678,8 @@ public class GameManager : MonoBehaviour
         int goldPerLevel = Instance.arrayLevelGame[level].coin + mStarNumber * arrayLevelGame[level].coinOfStar;
         UIManager.Instance.panelMainGame.Win(goldPerLevel, mStarNumber);
         Instance.AddGold(goldPerLevel);
-        // The star count is saved per level and overwrites any earlier result, even a better one.
-        PlayerPrefs.SetInt("Level" + level, mStarNumber);
+        // The star count is saved per level and keeps the best result.
+        PlayerPrefs.SetInt("Level" + level, Mathf.Max(mStarNumber, PlayerPrefs.GetInt("Level" + level)));
     }
 
     public void GameOver()

@@ -78,10 +78,11 @@ public class Human : Army {
             // Human damage skips armor and resistance entirely.
             mHealth -= damge;
             Blink();
-            // Negative damage, such as a heal, is capped at baseHealth for normal units; bosses
-            // are not capped, so a boss can heal past its start value.
-            if (mHealth >= armyInfor.baseHealth && !mIsBoss) {
-                mHealth = armyInfor.baseHealth;
+            // Negative damage, such as a heal, is capped at the start health (baseHealth, 25% more
+            // when evolved) for normal units; bosses are not capped, so a boss can heal past it.
+            int maxHealth = armyInfor.baseHealth + (mIsEvolution ? (int)(armyInfor.baseHealth * 0.25f) : 0);
+            if (mHealth >= maxHealth && !mIsBoss) {
+                mHealth = maxHealth;
             }
             if (mHealth <= 0 && currentState.GetTypeState() != State.Die) {
                 SetState(dieState);

@@ -110,6 +110,8 @@ public class InforPanelControl : MonoBehaviour {
             txtValueSpeedCurrent.text = GameManager.Instance.arrayNextLevelArmyInfor[(int)type].baseSpeed + "";
             txtPrice.text = GameManager.Instance.dataArmy.lstArmy[(int)type].priceUnlock + "";
             txtPriceUnLock.text = GameManager.Instance.dataArmy.lstArmy[(int)type].priceUnlock + "";
+            txtTimeDelay.text = GameManager.Instance.dataArmy.lstArmy[(int)type].timeDelay + "";
+            txtTimeDelayNext.text = GameManager.Instance.dataArmy.lstArmy[(int)type].timeDelay + "";
             price = GameManager.Instance.dataArmy.lstArmy[(int)type].priceUnlock;
             txtValueDamageNext.gameObject.SetActive(false);
             txtValueHpNext.gameObject.SetActive(false);

@@ -117,11 +117,11 @@ public class Knight : Army
                 SetState(runState);
                 return;
             }
-            // If the list changes while it is walked, for example when a hit kills a unit, the
-            // catch calls Attack again; this second call only strikes if the animation reports
-            // done once more.
+            // A copy is walked, as a unit killed by a hit leaves listArmyCollision at once. On any
+            // other error the catch calls Attack again; this second call only strikes if the
+            // animation reports done once more.
             try {
-                foreach (Army other in listArmyCollision)
+                foreach (Army other in new List<Army>(listArmyCollision))
                 {
                     other.TakeDamage(mDamage, mTypeAttack, this);
 

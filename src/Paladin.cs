@@ -96,9 +96,9 @@ public class Paladin : Army
                 return true;
             }
 
-            // The bar drops by damage over the remaining health, e.g. at 100% with 50 left after
-            // 50 damage it drops to 0%.
-            healthBar.SetCurrentPercent(healthBar.GetPercent() - (healthBar.GetPercent() * ((damage * 1f) / mHealth)));
+            // The bar drops by damage over the health before the hit, e.g. at 100% with 50 left
+            // after 50 damage it drops to 50%.
+            healthBar.SetCurrentPercent(healthBar.GetPercent() - (healthBar.GetPercent() * ((damage * 1f) / (mHealth + damage))));
         }
 
         return false;
@@ -136,7 +136,8 @@ public class Paladin : Army
             //nếu có thì repeat
             try
             {
-                foreach (Army _Army in listArmyCollision)
+                // A copy is walked, as a unit killed by a hit leaves listArmyCollision at once.
+                foreach (Army _Army in new List<Army>(listArmyCollision))
                 {
                     // Castles are never knocked back, but they still take the damage.
                     if (isSpecSkill && _Army.GetTypeArmy() != TYPE_ARMY.CASTLE)
@@ -147,8 +148,7 @@ public class Paladin : Army
             }
             catch (System.Exception)
             {
-                // A change to the list mid-loop restarts the attack, and that runs a fresh special
-                // roll.
+                // Any other error restarts the attack, and that runs a fresh special roll.
                 Attack();
             }
 

@@ -2,8 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Handles the thunder and heal skills. Each one costs numberSpirit spirit when the button is
-/// pressed.
+/// Handles the thunder and heal skills. Each one costs numberSpirit spirit once a cast: heal on
+/// press, thunder on release.
 /// </summary>
 public class PanelControl : MonoBehaviour {
 
@@ -32,8 +32,7 @@ public class PanelControl : MonoBehaviour {
 
     public void ButtonThunderUp()
     {
-        // The release also checks spirit and spends it a second time. If the balance has dropped
-        // below numberSpirit, nothing is cast and the aim effect stays visible.
+        // The press only aims, so the release is where spirit is checked and spent.
         if (GameManager.Instance.spiritNumber >= numberSpirit)
         {
             GameManager.Instance.AddSpirit(-numberSpirit);
@@ -59,7 +58,6 @@ public class PanelControl : MonoBehaviour {
     {
         if (GameManager.Instance.spiritNumber >= numberSpirit) {
             isSkillThunder = true;
-            GameManager.Instance.AddSpirit(-numberSpirit);
             mIsSetSpecEffect = true;
             mIndexSkill = 0;
             // The aim effect is placed at the pointer when the button is pressed.
@@ -69,12 +67,10 @@ public class PanelControl : MonoBehaviour {
     }
 
     /// <summary>
-    /// Heal takes effect on press and arms isSkillHeal, so the release casts it again if enough
-    /// spirit is left.
+    /// Heal takes effect on press and arms nothing, so the release does not cast it again.
     /// </summary>
     public void ButtonHeal() {
         if (GameManager.Instance.spiritNumber >= numberSpirit) {
-            isSkillHeal = true;
             GameManager.Instance.AddSpirit(-numberSpirit);
             mIndexSkill = 1;
             mPositionSkill = Camera.main.ScreenToWorldPoint(Input.mousePosition);

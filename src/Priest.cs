@@ -86,7 +86,7 @@ public class Priest : Army
             return true;
         }
 
-        healthBar.SetCurrentPercent(healthBar.GetPercent() - (healthBar.GetPercent() * ((damge * 1f) / mHealth)));
+        healthBar.SetCurrentPercent(healthBar.GetPercent() - (healthBar.GetPercent() * ((damge * 1f) / (mHealth + damge))));
 
         return false;
     }

@@ -65,7 +65,7 @@ public class RateUsManager : MonoBehaviour
 
     private void OnClickedNever()
     {
-        PlayerPrefs.SetInt("NUMOFLEVELPLAYED", -9);
+        PlayerPrefs.SetInt("NUMOFLEVELPLAYED", -10);
         PlayerPrefs.Save();
         HidePopup();
     }

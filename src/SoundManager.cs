@@ -21,6 +21,12 @@ public class SoundManager : MonoBehaviour
 
     private void Awake()
     {
+        // A scene loaded again brings a second manager; the persistent one stays and the new one goes.
+        if (m_Instance != null && m_Instance != this)
+        {
+            Destroy(gameObject);
+            return;
+        }
         m_Instance = this;
 
         DontDestroyOnLoad(this);

@@ -2,8 +2,8 @@ using PathologicalGames;
 using UnityEngine;
 
 /// <summary>
-/// The tornado travels along X, hits opposing units it touches and turns itself off after moving 15
-/// units.
+/// The tornado travels along X, hits opposing units it touches and goes back to the pool after
+/// moving 15 units.
 /// </summary>
 public class TernadoControl : MonoBehaviour
 {
@@ -47,7 +47,7 @@ public class TernadoControl : MonoBehaviour
 
         if ((transform.position - mOrgPos).magnitude > 15)
         {
-            // This only deactivates the object; it is not handed back to the pool.
+            PoolManager.Pools["Pool"].Despawn(transform);
             gameObject.SetActive(false);
         }
     }

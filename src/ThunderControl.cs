@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using PathologicalGames;
 
@@ -73,7 +74,8 @@ public class ThunderControl : Army
     {
         try
         {
-            foreach (Army army in listArmyCollision)
+            // A copy is walked, as a unit killed by a hit leaves listArmyCollision at once.
+            foreach (Army army in new List<Army>(listArmyCollision))
             {
                 CollisionEnemy(army);
             }

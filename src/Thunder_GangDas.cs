@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using PathologicalGames;
 
@@ -41,9 +42,6 @@ public class Thunder_GangDas : Army
             gameObject.layer = GameConfig.LAYER_ENEMY;
             arraySpriteAttack = GameManager.Instance.arraySpriteThunder.arraySprite[2].arraySpriteAttackPerLevel;
         }
-        // mIsSkill is cleared at the end of Init, so CollisionEnemy's castle skip never sees it as
-        // true.
-        mIsSkill = false;
     }
 
     private void Update()
@@ -51,6 +49,8 @@ public class Thunder_GangDas : Army
         if (PlayAnimation(arraySpriteAttack, false))
         {
             CheckDistance();
+            // A skill strike keeps mIsSkill through its hits; it is cleared here for the next use.
+            mIsSkill = false;
             PoolManager.Pools["Pool"].Despawn(transform);
             gameObject.SetActive(false);
         }
@@ -101,14 +101,14 @@ public class Thunder_GangDas : Army
     {
         try
         {
-            foreach (Army army in listArmyCollision)
+            // A copy is walked, as a unit killed by a hit leaves listArmyCollision at once.
+            foreach (Army army in new List<Army>(listArmyCollision))
             {
                 CollisionEnemy(army);
             }
         }
         catch (System.Exception)
         {
-            // If the list changes during the loop, the whole list is hit again from the start.
             CheckDistance();
         }
     }

@@ -156,4 +156,55 @@ public class BattleEffectTests : SceneTest
         Assert.Equal(health, human.mHealth);
         Assert.Equal(0, ActiveInPool("EFFECT_HEAL"));
     }
+
+    [Fact]
+    public void Rules_PriestAndPaladinBars_ShowTheShareOfHealthLeft()
+    {
+        Battle(1);
+        foreach (TYPE_ARMY type in new[] { TYPE_ARMY.PRIEST, TYPE_ARMY.GuanYu })
+        {
+            Army unit = Gm.InitEnemyTutorial(type);
+            int start = unit.mHealth;
+            unit.TakeDamage(start / 2, TypeAttack.Physic);
+            Assert.Equal((float)unit.mHealth / start, unit.healthBar.GetPercent(), 3);
+        }
+    }
+
+    [Fact]
+    public void Rules_AStormBolt_IsASkillStrike_ThatSparesTheCastle()
+    {
+        Battle(1);
+        int castle = Gm.castleEnemy.mHealth;
+        // A storm bolt, as a player Magic makes it: marked as a skill before its Init.
+        Army bolt = PoolManager.Pools["Pool"].Spawn(TYPE_ARMY.EFFECT_THUNDER_GANDAS.ToString()).GetComponent<Army>();
+        bolt.SetSkill();
+        bolt.Init(OBJECT_TYPE.MY_ARMY, new Army_Infor { baseDamage = 100 });
+        bolt.transform.position = Gm.castleEnemy.transform.position;
+        Run("wait 1.5");
+        Assert.Equal(castle, Gm.castleEnemy.mHealth);
+    }
+
+    [Fact]
+    public void Rules_AnArrowArcingAtAPriestBelow_FliesLevelTowardIt()
+    {
+        Battle(1).TakeDamage(1000, TypeAttack.Physic);
+        Gm.mana = 500;
+        Run("tap ButtonArmy@ButtonArmy1 ButtonArmyClick");
+        Army priest = BattleTests.Unit(Gm.listArmyActive, TYPE_ARMY.PRIEST);
+        Army archer = Gm.InitEnemyTutorial(TYPE_ARMY.ARCHERS);
+        archer.transform.position = priest.transform.position + new Vector3(4, 1, 0);
+        for (int i = 0; i < 40 && ActiveInPool("ARROW") == 0; i++)
+        {
+            Run("wait 0.05");
+        }
+        Run("wait 0.05");
+        Transform arrow = null;
+        foreach (Transform t in PoolManager.Pools["Pool"].transform)
+        {
+            arrow = t.name.StartsWith("ARROW") && t.gameObject.activeSelf ? t : arrow;
+        }
+        Vector3 way = arrow.rotation * Vector3.left;
+        Assert.Equal(-1f, way.x, 3);
+        Assert.Equal(0f, way.y, 3);
+    }
 }

@@ -215,6 +215,24 @@ public class BattleTests : SceneTest
     }
 
     [Fact]
+    public void Rules_PanelSkills_ThunderPaysOnItsRelease_HealOnceOnItsPress()
+    {
+        Save(1, "HUMAN");
+        Scene.Load();
+        StartLevel(3, "HUMAN");
+        Run("wait 14");
+        UIManager.Instance.panelMainGame.panelControl.numberSpirit = 30;
+        Input.SetMousePosition(Camera.main.WorldToScreenPoint(Unit(Gm.listEnemyActive, TYPE_ARMY.HUMAN).transform.position));
+        Gm.AddSpirit(30);
+        Run("tap PanelControl ButtonThunderDown", "tap PanelControl ButtonSkillUp");
+        Assert.Equal(0, Gm.spiritNumber);
+        Assert.False(Gm.effectSkillSpecific.gameObject.activeSelf);
+        Gm.AddSpirit(60);
+        Run("tap PanelControl ButtonHeal", "tap PanelControl ButtonSkillUp");
+        Assert.Equal(30, Gm.spiritNumber);
+    }
+
+    [Fact]
     public void Rules_StarsByTimeLeft()
     {
         Save(1, "HUMAN");
@@ -251,6 +269,8 @@ public class BattleTests : SceneTest
         Run("wait 1", "tap ButtonArmy@ButtonArmy0 ButtonArmyClick");
         Army human = Unit(Gm.listArmyActive, TYPE_ARMY.HUMAN);
         int health = Gm.arrayCurrenLevelArmyInfor[(int)TYPE_ARMY.HUMAN].baseHealth;
+        Assert.Equal(health + (int)(health * 0.25f), human.mHealth);
+        human.TakeDamage(-10, TypeAttack.Magic);                          // a heal at full health keeps the bonus
         Assert.Equal(health + (int)(health * 0.25f), human.mHealth);
         human.TakeDamage(100000, TypeAttack.Physic);
         Run("wait 1");

@@ -279,7 +279,7 @@ public class MetaTests : SceneTest
         PlayerPrefs.SetInt("NUMOFLEVELPLAYED", 2);
         Run("tap RateUsManager CheckIfPromptRateDialogue", "press btnNever");
         Assert.False(UIManager.Instance.panelRAteUs.gameObject.activeSelf);
-        Assert.Equal(-9, PlayerPrefs.GetInt("NUMOFLEVELPLAYED"));
+        Assert.Equal(-10, PlayerPrefs.GetInt("NUMOFLEVELPLAYED"));
         Assert.Equal(0, GameManager.Instance.gold);
     }
     #endregion

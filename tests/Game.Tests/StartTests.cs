@@ -66,7 +66,7 @@ public class StartTests : SceneTest
         PlayerPrefs.SetInt("NUMOFLEVELPLAYED", 5);
         rate.CheckIfPromptRateDialogue();
         Commands.Execute("press btnNever");
-        Assert.Equal(-9, PlayerPrefs.GetInt("NUMOFLEVELPLAYED"));
+        Assert.Equal(-10, PlayerPrefs.GetInt("NUMOFLEVELPLAYED"));
         Assert.Equal(200, PlayerPrefs.GetInt("Gold"));
     }
 }

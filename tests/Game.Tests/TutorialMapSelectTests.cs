@@ -91,12 +91,20 @@ public class TutorialMapSelectTests : SceneTest
     }
 
     [Fact]
-    public void Tutorial_Paused_EnemyEvolutionReadsTheFirstLevel_AndStaysUnevolved()
+    public void Tutorial_Paused_EnemyEvolutionReadsTheFirstLevel_AndStaysUnevolved_BuyingToTheLastLevelResumes()
     {
         Scene.Load();
         Run("tap HomeControl TouchToStart", "wait 3.1");
         Assert.Equal(GameState.Pause, GameManager.Instance.gameState);
         Assert.All(GameManager.Instance.listEnemyActive, e => Assert.False(e.GetEvolution()));
+
+        GameManager.Instance.mana = 1000;
+        for (int i = 0; i < 5; i++)
+        {
+            Run("tap ButtonUpgradeManaSpeed Click");
+        }
+        Assert.Equal("MAX", UIManager.Instance.panelMainGame.btnUpgradeManaSpeed.txtLevel.text);
+        Assert.Equal(GameState.Tutorial, GameManager.Instance.gameState);
     }
 
     [Fact]
