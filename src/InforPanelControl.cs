@@ -77,10 +77,6 @@ public class InforPanelControl : MonoBehaviour {
             txtValueSpeedNext.gameObject.SetActive(true);
             txtLevelValue.text = PlayerPrefs.GetInt("Level_Army" + type.ToString()) + "";
             txtNextLevelValue.text = (PlayerPrefs.GetInt("Level_Army" + type.ToString()) + 1) + "";
-            txtTimeDelay.text = GameManager.Instance.dataArmy.lstArmy[(int)type].timeDelay + "";
-            // Both delay fields read the same timeDelay, so the current and next values always
-            // match.
-            txtTimeDelayNext.text = GameManager.Instance.dataArmy.lstArmy[(int)type].timeDelay + "";
 
             //check is button evolution
             if(PlayerPrefs.GetInt("Evolution" + type.ToString()) > 0) {
@@ -110,8 +106,6 @@ public class InforPanelControl : MonoBehaviour {
             txtValueSpeedCurrent.text = GameManager.Instance.arrayNextLevelArmyInfor[(int)type].baseSpeed + "";
             txtPrice.text = GameManager.Instance.dataArmy.lstArmy[(int)type].priceUnlock + "";
             txtPriceUnLock.text = GameManager.Instance.dataArmy.lstArmy[(int)type].priceUnlock + "";
-            txtTimeDelay.text = GameManager.Instance.dataArmy.lstArmy[(int)type].timeDelay + "";
-            txtTimeDelayNext.text = GameManager.Instance.dataArmy.lstArmy[(int)type].timeDelay + "";
             price = GameManager.Instance.dataArmy.lstArmy[(int)type].priceUnlock;
             txtValueDamageNext.gameObject.SetActive(false);
             txtValueHpNext.gameObject.SetActive(false);
@@ -123,6 +117,10 @@ public class InforPanelControl : MonoBehaviour {
         txtDescription.text = GameManager.Instance.dataArmy.lstArmy[(int)type].description;
         txtDesEvolution.text = GameManager.Instance.dataArmy.lstArmy[(int)type].evolutionDes;
         txtMana.text = GameManager.Instance.dataArmy.lstArmy[(int)type].mana + "";
+        txtTimeDelay.text = GameManager.Instance.dataArmy.lstArmy[(int)type].timeDelay + "";
+        // Both delay fields read the same timeDelay, so the current and next values always
+        // match.
+        txtTimeDelayNext.text = GameManager.Instance.dataArmy.lstArmy[(int)type].timeDelay + "";
         imgAvatar.sprite = avatar;
         imgAvatar.SetNativeSize();
         txtName.text = type.ToString();
